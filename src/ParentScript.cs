@@ -23,14 +23,14 @@ public class ParentScript : MonoBehaviour {
 	
 	[HideInInspector] public bool mouseOverPhoto_bool = false;
 	
-	ImportXml importXml;
+	PiramidAutoScript importXml;
 	
 	bool selected_bool = false;
 	
 	private bool childrenHaveInitColor_bool = true; 
 	
 	void Start () {
-		importXml = GetComponent<ImportXml>();
+		importXml = GetComponent<PiramidAutoScript>();
 		if (showDebugInfo_bool){ Debug.Log("START");}
 		foreach (Transform child in transform){
 			if (child.name.StartsWith("EdgesFromScript")){

@@ -18,6 +18,8 @@ public class PiramidAutoScript : MonoBehaviour {
 	
 	public float scale = 0.005f;
 
+	[HideInInspector] public bool selected_bool = false;
+
 	void Start () {
 		bool charDistFound_bool = false; 
 		bool ppXFound_bool = false;
