@@ -175,8 +175,8 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Start for each script not yet started, Update for each, OnMouseEnter / OnMouseExit when the
-		/// nearest collider under the mouse changes, then OnGUI.
+		/// Start for each script not yet started; OnMouseEnter / OnMouseExit when the nearest collider
+		/// under the mouse changes, before Update as in the engine; Update for each, then OnGUI.
 		/// </summary>
 		public static void RunFrame () {
 			MonoBehaviour[] scripts = Scripts();
@@ -185,9 +185,6 @@ namespace UnityEngine {
 					script.started = true;
 					Call(script, "Start");
 				}
-			}
-			foreach (MonoBehaviour script in scripts) {
-				if (script.running && script.started) Call(script, "Update");
 			}
 			GameObject underMouse = null;
 			RaycastHit hit;
@@ -198,6 +195,9 @@ namespace UnityEngine {
 				if (mouseOver) mouseOver.SendMessage("OnMouseExit");
 				mouseOver = underMouse;
 				if (underMouse) underMouse.SendMessage("OnMouseEnter");
+			}
+			foreach (MonoBehaviour script in scripts) {
+				if (script.running && script.started) Call(script, "Update");
 			}
 			GUI.BeginFrame();
 			foreach (MonoBehaviour script in Scripts()) {
