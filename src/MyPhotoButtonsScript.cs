@@ -176,7 +176,11 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 			}
 			curPhotoButtonIx++; // used for both options, 
 		}
-		
+		// The buttons after the ones this result placed are no longer in it: they shrink and are
+		// then removed in Update.
+		for (int i=curPhotoButtonIx; i<photoButton_list.Count; i++){
+			photoButton_list[i].GetComponent<PhotoButton>().shrinkButton();
+		}
 	}
 	
 }

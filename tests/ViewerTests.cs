@@ -97,6 +97,17 @@ public class ViewerTests {
 	}
 
 	[Fact]
+	public void ButtonsNotInTheLatestResultShrinkAndAreRemoved () {
+		Shipped();
+		Viewer.Command("click " + FrontOfModel);
+		Viewer.Command("frames 32");
+		Viewer.Command("click " + RightOfModel);
+		Assert.Equal(new[] { "right.xml", "front.xml", "left.xml" }, Options());
+		Viewer.Command("frames 33");
+		Assert.Equal(new[] { "right.xml" }, Options());
+	}
+
+	[Fact]
 	public void PressingAThumbnailDefocusesThePreviousPhotoAndFliesToThisOne () {
 		Shipped();
 		Viewer.Command("click " + FrontOfModel);
