@@ -21,8 +21,6 @@ namespace UnityEngine {
 			} else if (obj is Component component) {
 				component.destroyed = true;
 				component.gameObject.components.Remove(component);
-			} else if ((object)obj != null) {
-				obj.destroyed = true;
 			}
 		}
 	}
