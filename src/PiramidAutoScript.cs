@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Places and orients a photo object from a calibration XML so it lines up with the camera that
@@ -50,65 +51,65 @@ public class PiramidAutoScript : MonoBehaviour {
 			{
 				if (OC_storage_childNode.Name.Equals("focalDist"))
 				{
-					focalDist = float.Parse(OC_storage_childNode.InnerText);
+					focalDist = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					charDistFound_bool = true;
 				}
 				
 				if (OC_storage_childNode.Name.Equals("pp_0")){
-					pp_vect2.x = float.Parse(OC_storage_childNode.InnerText);
+					pp_vect2.x = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					ppXFound_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("pp_1")){
-					pp_vect2.y = float.Parse(OC_storage_childNode.InnerText);
+					pp_vect2.y = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					ppYFound_bool = true;
 				}			
 				if (OC_storage_childNode.Name.Equals("pos_0")){
-					camPosIn.x = float.Parse(OC_storage_childNode.InnerText);
+					camPosIn.x = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					posXFound_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("pos_1")){
-					camPosIn.y = float.Parse(OC_storage_childNode.InnerText);
+					camPosIn.y = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					posYFound_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("pos_2")){
-					camPosIn.z = float.Parse(OC_storage_childNode.InnerText);
+					camPosIn.z = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					posZFound_bool = true;
 				}
 				
 				if (OC_storage_childNode.Name.Equals("R_0")){
-					myMatrix.m00 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m00 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R0Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_1")){
-					myMatrix.m10 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m10 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R1Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_2")){
-					myMatrix.m20 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m20 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R2Found_bool = true;
 					}
 				if (OC_storage_childNode.Name.Equals("R_3")){
-					myMatrix.m01 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m01 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R3Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_4")){
-					myMatrix.m11 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m11 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R4Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_5")){
-					myMatrix.m21 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m21 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R5Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_6")){
-					myMatrix.m02 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m02 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R6Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_7")){
-					myMatrix.m12 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m12 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R7Found_bool = true;
 				}
 				if (OC_storage_childNode.Name.Equals("R_8")){
-					myMatrix.m22 = float.Parse(OC_storage_childNode.InnerText);
+					myMatrix.m22 = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
 					R8Found_bool = true;
 				}
 				

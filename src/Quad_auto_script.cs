@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Same placement as PiramidAutoScript but reads a whitespace-split text file, taking every second
@@ -25,28 +26,28 @@ public class Quad_auto_script : MonoBehaviour {
 			
 			// Fixed token positions: even indices 2 to 30 hold focal distance, principal point,
 			// position and the nine rotation values.
-			focalDist = float.Parse(stringValArray[2]);
+			focalDist = float.Parse(stringValArray[2], CultureInfo.InvariantCulture);
 			
-			pp_vect2.x = float.Parse(stringValArray[4]);
-			pp_vect2.y = float.Parse(stringValArray[6]);
+			pp_vect2.x = float.Parse(stringValArray[4], CultureInfo.InvariantCulture);
+			pp_vect2.y = float.Parse(stringValArray[6], CultureInfo.InvariantCulture);
 			
-			camPosIn.x = float.Parse(stringValArray[8]);
-			camPosIn.y = float.Parse(stringValArray[10]);
-			camPosIn.z = float.Parse(stringValArray[12]);
+			camPosIn.x = float.Parse(stringValArray[8], CultureInfo.InvariantCulture);
+			camPosIn.y = float.Parse(stringValArray[10], CultureInfo.InvariantCulture);
+			camPosIn.z = float.Parse(stringValArray[12], CultureInfo.InvariantCulture);
 			
 			
 			
-			myMatrix.m00 = float.Parse(stringValArray[14]);
-			myMatrix.m10 = float.Parse(stringValArray[16]);
-			myMatrix.m20 = float.Parse(stringValArray[18]);
+			myMatrix.m00 = float.Parse(stringValArray[14], CultureInfo.InvariantCulture);
+			myMatrix.m10 = float.Parse(stringValArray[16], CultureInfo.InvariantCulture);
+			myMatrix.m20 = float.Parse(stringValArray[18], CultureInfo.InvariantCulture);
 			
-			myMatrix.m01 = float.Parse(stringValArray[20]);
-			myMatrix.m11 = float.Parse(stringValArray[22]);
-			myMatrix.m21 = float.Parse(stringValArray[24]);
+			myMatrix.m01 = float.Parse(stringValArray[20], CultureInfo.InvariantCulture);
+			myMatrix.m11 = float.Parse(stringValArray[22], CultureInfo.InvariantCulture);
+			myMatrix.m21 = float.Parse(stringValArray[24], CultureInfo.InvariantCulture);
 			
-			myMatrix.m02 = float.Parse(stringValArray[26]);
-			myMatrix.m12 = float.Parse(stringValArray[28]);
-			myMatrix.m22 = float.Parse(stringValArray[30]);
+			myMatrix.m02 = float.Parse(stringValArray[26], CultureInfo.InvariantCulture);
+			myMatrix.m12 = float.Parse(stringValArray[28], CultureInfo.InvariantCulture);
+			myMatrix.m22 = float.Parse(stringValArray[30], CultureInfo.InvariantCulture);
 			
 			Debug.Log("Quad: " + myMatrix);
 			// Without a text asset these sign flips are skipped, yet the axis flip below and the X

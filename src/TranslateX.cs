@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Start also runs in the editor, so the plane is placed from the file without entering play mode.
@@ -39,81 +40,81 @@ public class TranslateX : MonoBehaviour
                 // inspector value in place.
                 if (itemNode.Name.Equals("focalDist"))
                 {
-                    // float.Parse uses the current culture, so the file's decimal separator must
-                    // match the machine's locale.
-                    focalDist = float.Parse(itemNode.InnerText);
+                    // The file's values have a dot as decimal separator, whatever the machine's
+                    // locale.
+                    focalDist = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setFocalDist = true;
                 }
                 if (itemNode.Name.Equals("pp_0"))
                 {
-                    pp_vect2.x = float.Parse(itemNode.InnerText);
+                    pp_vect2.x = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setPp0 = true;
                 }
                 if (itemNode.Name.Equals("pp_1"))
                 {
-                    pp_vect2.y = float.Parse(itemNode.InnerText);
+                    pp_vect2.y = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setPp1 = true;
                 }
                 if (itemNode.Name.Equals("pos_0"))
                 {
-                    camPosIn.x = float.Parse(itemNode.InnerText);
+                    camPosIn.x = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setPos0 = true;
                 }
                 if (itemNode.Name.Equals("pos_1"))
                 {
-                    camPosIn.y = float.Parse(itemNode.InnerText);
+                    camPosIn.y = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setPos1 = true;
                 }
                 if (itemNode.Name.Equals("pos_2"))
                 {
-                    camPosIn.z = float.Parse(itemNode.InnerText);
+                    camPosIn.z = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     setPos2 = true;
                 }
                 if (itemNode.Name.Equals("R_0"))
                 {
                     // R_0..R_2 fill column 0, R_3..R_5 column 1, and R_6..R_8 column 2 of the 3x3
                     // part.
-                    myMatrix.m00 = float.Parse(itemNode.InnerText);
+                    myMatrix.m00 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot0 = true;
                 }
                 if (itemNode.Name.Equals("R_1"))
                 {
-                    myMatrix.m10 = float.Parse(itemNode.InnerText);
+                    myMatrix.m10 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot1 = true;
                 }
                 if (itemNode.Name.Equals("R_2"))
                 {
-                    myMatrix.m20 = float.Parse(itemNode.InnerText);
+                    myMatrix.m20 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot2 = true;
                 }
                 if (itemNode.Name.Equals("R_3"))
                 {
-                    myMatrix.m01 = float.Parse(itemNode.InnerText);
+                    myMatrix.m01 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot3 = true;
                 }
                 if (itemNode.Name.Equals("R_4"))
                 {
-                    myMatrix.m11 = float.Parse(itemNode.InnerText);
+                    myMatrix.m11 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot4 = true;
                 }
                 if (itemNode.Name.Equals("R_5"))
                 {
-                    myMatrix.m21 = float.Parse(itemNode.InnerText);
+                    myMatrix.m21 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot5 = true;
                 }
                 if (itemNode.Name.Equals("R_6"))
                 {
-                    myMatrix.m02 = float.Parse(itemNode.InnerText);
+                    myMatrix.m02 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot6 = true;
                 }
                 if (itemNode.Name.Equals("R_7"))
                 {
-                    myMatrix.m12 = float.Parse(itemNode.InnerText);
+                    myMatrix.m12 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot7 = true;
                 }
                 if (itemNode.Name.Equals("R_8"))
                 {
-                    myMatrix.m22 = float.Parse(itemNode.InnerText);
+                    myMatrix.m22 = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
                     Rot8 = true;
                 }
             }

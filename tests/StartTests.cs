@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,17 @@ public class StartTests {
 		+ "<pos_0>1</pos_0><pos_1>2</pos_1><pos_2>3</pos_2><R_0>0</R_0><R_1>0</R_1><R_2>-1</R_2>"
 		+ "<R_3>0</R_3><R_4>-1</R_4><R_5>0</R_5><R_6>-1</R_6><R_7>0</R_7><R_8>0</R_8></opencv_storage>";
 
+	/// <summary>Runs under a locale that writes 2,5 for 2.5 and 2.500 for 2500.</summary>
+	static T WithDecimalComma<T> (Func<T> run) {
+		CultureInfo current = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { return run(); } finally { CultureInfo.CurrentCulture = current; }
+	}
+
+	const string HalfUp = "<pos_1>2.5</pos_1>";
+
 	static string Log (Action action) {
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
@@ -40,6 +52,7 @@ public class StartTests {
 		Near(new Vector3(1, 0.75f, 1), placed.localScale);
 		Assert.DoesNotContain("FOUT BIJ INLEZEN", Log(() => Run(o => o.AddComponent<PiramidAutoScript>().textAssetXml = new TextAsset(Xml))));
 		Assert.Contains("ERROR: FOUT BIJ INLEZEN", Log(() => Run(o => o.AddComponent<PiramidAutoScript>().textAssetXml = new TextAsset(Xml.Replace("R_8", "R_9")))));
+		Near(new Vector3(-1, 2.5f, 3), WithDecimalComma(() => Run(o => { o.AddComponent<PiramidAutoScript>().textAssetXml = new TextAsset(Xml.Replace("<pos_1>2</pos_1>", HalfUp)); return o.transform; })).position);
 	}
 
 	[Fact]
@@ -49,6 +62,7 @@ public class StartTests {
 		Near(new Vector3(1, 0.75f, 10), placed.localScale);
 		Near(new Vector3(1, 0, 0), placed.forward);
 		Near(new Vector3(-1, 2, 3), placed.position);
+		Near(new Vector3(-1, 2.5f, 3), WithDecimalComma(() => Run(o => { o.AddComponent<TranslateX>().textAssetXml = new TextAsset(Xml.Replace("<pos_1>2</pos_1>", HalfUp)); return o.transform; })).position);
 	}
 
 	[Fact]
@@ -59,6 +73,7 @@ public class StartTests {
 		Near(new Vector3(-1, 2, 3), placed.position);
 		Near(new Vector3(1, 0, 0), placed.forward);
 		Near(new Vector3(1, 0.75f, 1), placed.localScale);
+		Near(new Vector3(-1, 2.5f, 3), WithDecimalComma(() => Run(o => { o.AddComponent<Quad_auto_script>().textAsset = new TextAsset(tokens.Replace("pos_1: 2", "pos_1: 2.5")); return o.transform; })).position);
 	}
 
 	[Fact]
