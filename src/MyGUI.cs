@@ -29,7 +29,7 @@ public class MyGUI : MonoBehaviour {
 
     public bool debugMode;
 
-    private Rect window_rect;
+    [HideInInspector] public Rect window_rect;
     private Rect area_rect;
     private int buttonWidth;
     private int buttonHeight;

@@ -21,11 +21,13 @@ public class MyGameControllerScript : MonoBehaviour {
 	private int lastLightEnabledIndex_int = -1;
 	private bool doInitTest = true;
 	MyPhotoButtonsScript myPhotoButtonsScript;
+	MyGUI myGUI;
 
 	void Start () {
 		layerModel_int = LayerMask.NameToLayer("Model_layer");
 		photo_gameObjArray = GameObject.FindGameObjectsWithTag("Photo");
 		myPhotoButtonsScript = GetComponent<MyPhotoButtonsScript>();
+		myGUI = GetComponent<MyGUI>();
 	}
 	
 	void Update (){
@@ -44,9 +46,12 @@ public class MyGameControllerScript : MonoBehaviour {
 		// single frame at most.
 		turnAllLightsOff();
 		
-		// hotControl of zero means no IMGUI control owns the mouse, so clicks on the side panel do
-		// not also pick the model.
-		if (castRays_bool && Input.GetMouseButtonDown(0) && GUIUtility.hotControl == 0) {
+		// OnGUI takes a click only after Update, so hotControl is still zero in the frame of the click;
+		// a click inside either side panel's window does not also pick the model. GUI rects count
+		// from the top of the screen, the mouse from the bottom.
+		Vector2 guiMouse_vect2 = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+		if (castRays_bool && Input.GetMouseButtonDown(0) && GUIUtility.hotControl == 0
+				&& !myGUI.window_rect.Contains(guiMouse_vect2) && !myPhotoButtonsScript.windowRect.Contains(guiMouse_vect2)) {
 			Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			

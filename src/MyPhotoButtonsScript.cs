@@ -15,6 +15,7 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 	public int windowMargin = 10;
 	public int buttonMargin = 5;
 	int windowWidth;
+	[HideInInspector] public Rect windowRect;
 	
 	MyCamControllerScript myCamControllerScript;
 	MyGameControllerScript myGameControllerScript;
@@ -55,7 +56,7 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		Rect windowRect = new Rect(Screen.width - windowWidth - windowMargin, windowMargin, windowWidth, Screen.height);
+		windowRect = new Rect(Screen.width - windowWidth - windowMargin, windowMargin, windowWidth, Screen.height);
 		
 		GUI.skin = skin;
 		

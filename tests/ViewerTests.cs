@@ -66,6 +66,14 @@ public class ViewerTests {
 		Viewer.Command("click " + BesideModel);
 		Viewer.Command("frames 40");
 		Assert.Equal(new[] { "front.xml", "left.xml" }, Options());
+		// With the model turned behind the Controls, then the Options panel, a click on the panel
+		// does not pick it.
+		foreach (string turnThenClick in new[] { "rotateRightArrow 28|70 340", "rotateLeftArrow 28|1200 340" }) {
+			Shipped();
+			Viewer.Command("hold " + turnThenClick.Split('|')[0]);
+			Viewer.Command("click " + turnThenClick.Split('|')[1]);
+			Assert.Equal(new[] { "Select model\n to add photos\n to this list" }, Options());
+		}
 	}
 
 	[Fact]
