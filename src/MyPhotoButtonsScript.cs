@@ -167,9 +167,11 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 				GameObject curPhotoButton_object = photoButton_list[curPhotoButtonIx];
 				PhotoButton curPhotoButton_script = curPhotoButton_object.GetComponent<PhotoButton>();
 				// A new button is inserted only where the index differs from the current entry;
-				// when it matches, the created object is never added to the list.
+				// when it matches, the current entry stays and the created object is destroyed.
 				if (photoIx_area_pair.Key != curPhotoButton_script.indx){
 					photoButton_list.Insert(curPhotoButtonIx, newEmptyGameObj);
+				} else {
+					UnityEngine.Object.Destroy(newEmptyGameObj);
 				}
 			} else{
 				Debug.Log(" 222 ");

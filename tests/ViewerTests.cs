@@ -113,6 +113,9 @@ public class ViewerTests {
 		Assert.Equal(new[] { "right.xml", "front.xml", "left.xml" }, Options());
 		Viewer.Command("frames 33");
 		Assert.Equal(new[] { "right.xml" }, Options());
+		// The same result again keeps the button and leaves no button object behind.
+		Viewer.Command("click " + RightOfModel);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "MyEmptyGameObj");
 	}
 
 	[Fact]
