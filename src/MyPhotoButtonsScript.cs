@@ -166,9 +166,10 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 				Debug.Log(" 111 ");
 				GameObject curPhotoButton_object = photoButton_list[curPhotoButtonIx];
 				PhotoButton curPhotoButton_script = curPhotoButton_object.GetComponent<PhotoButton>();
-				// A new button is inserted only where the index differs from the current entry;
-				// when it matches, the current entry stays and the created object is destroyed.
-				if (photoIx_area_pair.Key != curPhotoButton_script.indx){
+				// A new button is inserted where the index differs from the current entry or that
+				// entry is shrinking away; otherwise the current entry stays and the created object
+				// is destroyed.
+				if (photoIx_area_pair.Key != curPhotoButton_script.indx || !curPhotoButton_script.isGrowing_bool){
 					photoButton_list.Insert(curPhotoButtonIx, newEmptyGameObj);
 				} else {
 					UnityEngine.Object.Destroy(newEmptyGameObj);

@@ -28,7 +28,7 @@ public class PhotoButton : MonoBehaviour {
 	float fullWidth = 10;
 	float fullHeight = 10;
 	
-	bool isGrowing_bool = true;
+	[HideInInspector] public bool isGrowing_bool = true;
 	
 	System.Random random = new System.Random(1);
 	

@@ -116,6 +116,14 @@ public class ViewerTests {
 		// The same result again keeps the button and leaves no button object behind.
 		Viewer.Command("click " + RightOfModel);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "MyEmptyGameObj");
+		// A photo listed again while its button still shrinks stays in the panel.
+		Viewer.Command("click " + FrontOfModel);
+		Viewer.Command("frames 32");
+		Viewer.Command("click " + CornerOfFront);
+		Viewer.Command("frames 5");
+		Viewer.Command("click " + FrontOfModel);
+		Viewer.Command("frames 40");
+		Assert.Equal(new[] { "front.xml", "left.xml" }, Options());
 	}
 
 	[Fact]
