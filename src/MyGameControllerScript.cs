@@ -99,9 +99,9 @@ public class MyGameControllerScript : MonoBehaviour {
 							Vector3 v0 = vertices[triangles[hit.triangleIndex * 3 + 0]];
 							Vector3 v1 =vertices[triangles[hit.triangleIndex * 3 + 1]];
 							Vector3 v2 =vertices[triangles[hit.triangleIndex * 3 + 2]];
-							Vector3 p0 = camGameObj.transform.InverseTransformPoint(v0);
-							Vector3 p1 = camGameObj.transform.InverseTransformPoint(v1);
-							Vector3 p2 = camGameObj.transform.InverseTransformPoint(v2);
+							Vector3 p0 = camGameObj.transform.InverseTransformPoint(hit.collider.transform.TransformPoint(v0));
+							Vector3 p1 = camGameObj.transform.InverseTransformPoint(hit.collider.transform.TransformPoint(v1));
+							Vector3 p2 = camGameObj.transform.InverseTransformPoint(hit.collider.transform.TransformPoint(v2));
 							
 							// Projecting all three vertices onto z = 1 makes the area below a
 							// measure of how large the triangle appears to this camera, not its

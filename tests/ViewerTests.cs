@@ -62,6 +62,11 @@ public class ViewerTests {
 		Viewer.BuildScene(Photo("left.xml"), Photo("front.xml"), Photo("right.xml"));
 		Viewer.Command("click " + FrontOfModel);
 		Assert.Equal(new[] { "front.xml", "left.xml" }, Options());
+		// The box turned a quarter looks the same, but its mesh's own front is now its side.
+		Viewer.BuildScene(Photo("left.xml"), Photo("front.xml"), Photo("right.xml"));
+		GameObject.FindGameObjectsWithTag("Untagged").Single(o => o.name == "Model").transform.rotation = Quaternion.AngleAxis(90, Vector3.up);
+		Viewer.Command("click " + FrontOfModel);
+		Assert.Equal(new[] { "front.xml", "left.xml" }, Options());
 		Viewer.Command("frames 32");
 		Viewer.Command("click " + BesideModel);
 		Viewer.Command("frames 40");
