@@ -56,12 +56,11 @@ public class MyGameControllerScript : MonoBehaviour {
 			RaycastHit hit;
 			
 			if (Physics.Raycast(mouseRay, out hit, Mathf.Infinity, 1 << layerModel_int)) {
-				int curIndx = 0;
 				float maxArea = 0;
 				int maxAreaIndx = -1;
 				// <int:cameraIndx, float:hittedTriangleArea>:
 				List<KeyValuePair<int, float>> camInx_camArea_pair_List = new List<KeyValuePair<int, float>>();
-				for (int photoIx = 0; photoIx < photo_gameObjArray.Length; curIndx++, photoIx++){
+				for (int photoIx = 0; photoIx < photo_gameObjArray.Length; photoIx++){
 					GameObject camGameObj = photo_gameObjArray[photoIx];
 					// An angle above 90 degrees means the camera looks against the surface normal,
 					// i.e. it faces the front of the clicked face.
@@ -123,9 +122,9 @@ public class MyGameControllerScript : MonoBehaviour {
 							
 							if (area > maxArea){
 								maxArea = area;
-								maxAreaIndx = curIndx;
+								maxAreaIndx = photoIx;
 							}
-							camInx_camArea_pair_List.Add(new KeyValuePair<int, float>(curIndx, area));
+							camInx_camArea_pair_List.Add(new KeyValuePair<int, float>(photoIx, area));
 						}
 					}
 				}
@@ -194,7 +193,7 @@ public class MyGameControllerScript : MonoBehaviour {
 		return interpolatedNormal;
 	}
 	
-	static int Compare1(KeyValuePair<int, float> a, KeyValuePair<int, float> b) {
+	static int CompareKeyAscending(KeyValuePair<int, float> a, KeyValuePair<int, float> b) {
 		return a.Key.CompareTo(b.Key);
 	}
 	/// <summary>
