@@ -60,7 +60,7 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 		
 		GUI.skin = skin;
 		
-		GUI.BeginGroup(windowRect, "Options", (GUIStyle)"window");
+		GUI.BeginGroup(windowRect, "Options", "window");
 		
 		GUIStyle thisStyle = GUI.skin.GetStyle("window");
 		
@@ -115,7 +115,7 @@ public class MyPhotoButtonsScript : MonoBehaviour {
 				int x_rot_matr = x_buttonMargin + (thisWidth / 2);
 				int y_rot_matr = y_buttonMargin + (photoButton_script.getCurWidth()/2);
 				
-				Vector2 rot_matr_point = new Vector2((float)x_rot_matr, (float)y_rot_matr);
+				Vector2 rot_matr_point = new Vector2(x_rot_matr, y_rot_matr);
 				
 				x_local = x_rot_matr - photoButton_script.getCurWidth()/2;
 				y_local = y_rot_matr - photoButton_script.getCurHeight()/2;
