@@ -22,7 +22,7 @@ public class PiramidAutoScript : MonoBehaviour {
 	[HideInInspector] public bool selected_bool = false;
 
 	void Start () {
-		bool charDistFound_bool = false; 
+		bool focalDistFound_bool = false; 
 		bool ppXFound_bool = false;
 		bool ppYFound_bool = false;
 		bool posXFound_bool = false;
@@ -52,7 +52,7 @@ public class PiramidAutoScript : MonoBehaviour {
 				if (OC_storage_childNode.Name.Equals("focalDist"))
 				{
 					focalDist = float.Parse(OC_storage_childNode.InnerText, CultureInfo.InvariantCulture);
-					charDistFound_bool = true;
+					focalDistFound_bool = true;
 				}
 				
 				if (OC_storage_childNode.Name.Equals("pp_0")){
@@ -118,7 +118,7 @@ public class PiramidAutoScript : MonoBehaviour {
 		
 		// Missing fields are only logged; the object is still placed using whatever defaults
 		// remain.
-		if (!charDistFound_bool || !ppXFound_bool || !ppYFound_bool || !posXFound_bool|| !posYFound_bool
+		if (!focalDistFound_bool || !ppXFound_bool || !ppYFound_bool || !posXFound_bool|| !posYFound_bool
 				|| !posZFound_bool || !R0Found_bool || !R1Found_bool || !R2Found_bool	|| !R3Found_bool
 	   			|| !R4Found_bool || !R5Found_bool || !R6Found_bool || !R7Found_bool || !R8Found_bool){
 			Debug.LogError("FOUT BIJ INLEZEN");
