@@ -173,16 +173,16 @@ public class edgesFromScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Half-width and half-height of the base at distance 1. With 0.5, the view is 2*atan(0.5),
-        // about 53.13 degrees, both ways.
-        float z0 = 0.5f;
-        float z5 = 0.5f;
+        // The base lies at distance 1, so 0.5 gives a view of 2*atan(0.5), about 53.13 degrees,
+        // both ways.
+        float halfHeight = 0.5f;
+        float halfWidth = 0.5f;
 
         Vector3 one_vect3 = new Vector3(0.0f, 0.0f, 0.0f);
-        Vector3 two_vect3 = new Vector3(z5, z0, 1.0f);
-        Vector3 three_vect3 = new Vector3(-z5, z0, 1.0f);
-        Vector3 four_vect3 = new Vector3(-z5, -z0, 1.0f);
-        Vector3 five_vect3 = new Vector3(z5, -z0, 1.0f);
+        Vector3 two_vect3 = new Vector3(halfWidth, halfHeight, 1.0f);
+        Vector3 three_vect3 = new Vector3(-halfWidth, halfHeight, 1.0f);
+        Vector3 four_vect3 = new Vector3(-halfWidth, -halfHeight, 1.0f);
+        Vector3 five_vect3 = new Vector3(halfWidth, -halfHeight, 1.0f);
 
         mesh = new Mesh();
         // Needs a MeshFilter on the same GameObject, or this throws.
