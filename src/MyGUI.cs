@@ -99,16 +99,14 @@ public class MyGUI : MonoBehaviour {
 		// click toggles.
 		if (myCamControllerScript.photoObjEnabled_bool)
 		{
-			string tempString = "hide\nphotos";
-			if(GUILayout.Button(tempString, GUILayout.Width(buttonWidth), GUILayout.Height(buttonHeight)))
+			if(GUILayout.Button("hide\nphotos", GUILayout.Width(buttonWidth), GUILayout.Height(buttonHeight)))
 			{
 				myCamControllerScript.updatePhotoObjEnabled(!myCamControllerScript.photoObjEnabled_bool);
 			}
 		}
 		else
 		{
-			string tempString = "show\nphotos";
-			if(GUILayout.Button(tempString, GUILayout.Width(buttonWidth), GUILayout.Height(buttonHeight)))
+			if(GUILayout.Button("show\nphotos", GUILayout.Width(buttonWidth), GUILayout.Height(buttonHeight)))
 			{
 				myCamControllerScript.updatePhotoObjEnabled(!myCamControllerScript.photoObjEnabled_bool);
 			}
