@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>J1-J5, J12 and PhotoButton: each script on a GameObject of its own, run for a frame.</summary>
+/// <summary>Each script on a GameObject of its own, run for a frame.</summary>
 public class StartTests {
 	static T Run<T> (Func<GameObject, T> setUp) {
 		Engine.Reset();

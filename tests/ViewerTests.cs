@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6-J11 through the example's scene, its commands and the stand-in's frame loop.</summary>
+/// <summary>The viewer through the example's scene, its commands and the stand-in's frame loop.</summary>
 public class ViewerTests {
 	// Pixels of the shipped scene's main camera.
 	const string FrontOfModel = "605 336", CornerOfFront = "705 430", RightOfModel = "740 360", BesideModel = "200 600";
