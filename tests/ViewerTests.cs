@@ -73,10 +73,10 @@ public class ViewerTests {
 		Assert.Equal(new[] { "front.xml", "left.xml" }, Options());
 		// With the model turned behind the Controls, then the Options panel, a click on the panel
 		// does not pick it.
-		foreach (string turnThenClick in new[] { "rotateRightArrow 28|70 340", "rotateLeftArrow 28|1200 340" }) {
+		foreach ((string turn, string click) in new[] { ("rotateRightArrow 28", "70 340"), ("rotateLeftArrow 28", "1200 340") }) {
 			Shipped();
-			Viewer.Command("hold " + turnThenClick.Split('|')[0]);
-			Viewer.Command("click " + turnThenClick.Split('|')[1]);
+			Viewer.Command("hold " + turn);
+			Viewer.Command("click " + click);
 			Assert.Equal(new[] { "Select model\n to add photos\n to this list" }, Options());
 		}
 	}
